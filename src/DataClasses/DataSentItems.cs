@@ -647,7 +647,8 @@ namespace Mantra.DataClasses
                     s.Message = Convert.ToString(dt.Rows[0][2]);
                     s.Type = Convert.ToInt32(dt.Rows[0][3]);
                     s.Language = Convert.ToString(dt.Rows[0][4]);
-                    s.CreatedDate = Convert.ToDateTime(dt.Rows[0][5]);
+                    s.ScheduledDate = Convert.ToDateTime(dt.Rows[0][5]);
+                    s.CreatedDate = Convert.ToDateTime(dt.Rows[0][6]);
                     s.Status = Convert.ToInt32(dt.Rows[0][7]);
                 }
                 else

@@ -55,6 +55,7 @@ namespace Mantra.DataClasses
 				{
 					sb.Append(Encoding.UTF8.GetString(buf,0,len));
 				}
+				webResponse.Close();
 				return sb.ToString();
 			}
 			catch(Exception e)
@@ -107,6 +108,7 @@ namespace Mantra.DataClasses
 				{
 					sb.Append(Encoding.UTF8.GetString(buf,0,len));
 				}
+				webResponse.Close();
 				return sb.ToString();
 			}
 			catch(Exception e)
@@ -138,6 +140,7 @@ namespace Mantra.DataClasses
 				{
 					sb.Append(Encoding.UTF8.GetString(buf,0,len));
 				}
+				webResponse.Close();
 				return sb.ToString();
 			}
 			catch(Exception e)
@@ -171,6 +174,7 @@ namespace Mantra.DataClasses
 				{
 					sb.Append(Encoding.UTF8.GetString(buf,0,len));
 				}
+				webResponse.Close();
 				return sb.ToString();
 			}
 			catch(Exception e)
@@ -204,6 +208,7 @@ namespace Mantra.DataClasses
 				{
 					sb.Append(Encoding.UTF8.GetString(buf,0,len));
 				}
+				webResponse.Close();
 				return sb.ToString();
 			}
 			catch(Exception e)
@@ -236,6 +241,7 @@ namespace Mantra.DataClasses
 				{
 					sb.Append(Encoding.UTF8.GetString(buf,0,len));
 				}
+				webResponse.Close();
 				return sb.ToString();
 			}
 			catch(Exception e)
