@@ -174,7 +174,8 @@ namespace Syncfusion.XlsIO
             }
         }
 
-        public CellRange Range { get { return UsedRange; } }
+        /// <summary>The sheet from A1; this[address] gives any block of it.</summary>
+        public CellRange Range { get { return new CellRange(this, new CellRangeAddress(0, 0, 0, 0)); } }
 
         /// <summary>Rows[i] is the sheet's row i, counted from 0.</summary>
         public CellRange[] Rows
