@@ -39,6 +39,10 @@ namespace Mantra
 
 		private ToolStripMenuItem mnuExit;
 
+		private ToolStripMenuItem mnuSettings;
+
+		private ToolStripMenuItem mnuUser;
+
 		private PictureBox pictureBox1;
 
 		private OpenFileDialog ofd;
@@ -226,6 +230,11 @@ namespace Mantra
 			base.Close();
 		}
 
+		private void mnuUser_Click(object sender, EventArgs e)
+		{
+			new frmUser().ShowDialog(this);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.components != null)
@@ -243,12 +252,14 @@ namespace Mantra
 			this.mnuImport = new ToolStripMenuItem();
 			this.mnuExport = new ToolStripMenuItem();
 			this.mnuExit = new ToolStripMenuItem();
+			this.mnuSettings = new ToolStripMenuItem();
+			this.mnuUser = new ToolStripMenuItem();
 			this.pictureBox1 = new PictureBox();
 			this.ofd = new OpenFileDialog();
 			this.menuStrip1.SuspendLayout();
 			((ISupportInitialize)this.pictureBox1).BeginInit();
 			base.SuspendLayout();
-			this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.mnuFile });
+			this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.mnuFile, this.mnuSettings });
 			this.menuStrip1.Location = new Point(0, 0);
 			this.menuStrip1.Name = "menuStrip1";
 			this.menuStrip1.Size = new Size(480, 24);
@@ -268,6 +279,12 @@ namespace Mantra
 			this.mnuExit.Name = "mnuExit";
 			this.mnuExit.Text = "E&xit";
 			this.mnuExit.Click += this.mnuExit_Click;
+			this.mnuSettings.DropDownItems.AddRange(new ToolStripItem[] { this.mnuUser });
+			this.mnuSettings.Name = "mnuSettings";
+			this.mnuSettings.Text = "&Settings";
+			this.mnuUser.Name = "mnuUser";
+			this.mnuUser.Text = "&User";
+			this.mnuUser.Click += this.mnuUser_Click;
 			this.pictureBox1.Image = Mantra.Properties.Resources.mcom;
 			this.pictureBox1.Location = new Point(0, 24);
 			this.pictureBox1.Name = "pictureBox1";

@@ -106,6 +106,27 @@ namespace Mantra.Tests
         }
 
         [Fact]
+        public void TheUserTypedInSettingsUserLetsSendQueue()
+        {
+            Properties.Settings.Default.SMSUserName = "";
+            Properties.Settings.Default.SMSPassword = "";
+            using (MAIN main = new MAIN())
+            {
+                Assert.Equal(new[] { "User" }, Answering(() => Click(main, "mnuUser_Click"), form =>
+                {
+                    Box(form, "txtUserName").Text = "shop";
+                    Box(form, "txtPassword").Text = "secret";
+                    Click(form, "btnOK_Click");
+                }));
+            }
+            Assert.Equal("shop", Properties.Settings.Default.SMSUserName);
+            Assert.Equal("secret", Properties.Settings.Default.SMSPassword);
+            Fill("971501111111", "", "Hello");
+            Assert.Empty(Answering(() => Click(send, "btnSend_Click")));
+            Assert.Equal(1, DataOutbox.Count());
+        }
+
+        [Fact]
         public void BrowseFormatAndPreviewFillTheWindow()
         {
             AddGroup(folder, "Friends", "971503333333");
