@@ -183,12 +183,16 @@ namespace Mantra
 		{
 			try
 			{
-				if (new frmSendSMS().ShowDialog(this) == DialogResult.OK)
+				using (frmSendSMS frmSendSMS = new frmSendSMS())
 				{
-					base.Cursor = Cursors.WaitCursor;
-					SendOutbox();
-					base.Cursor = Cursors.Default;
+					if (frmSendSMS.ShowDialog(this) != DialogResult.OK)
+					{
+						return;
+					}
 				}
+				base.Cursor = Cursors.WaitCursor;
+				SendOutbox();
+				base.Cursor = Cursors.Default;
 			}
 			catch (Exception ex)
 			{
@@ -207,11 +211,13 @@ namespace Mantra
 				}
 				string extension = Path.GetExtension(this.ofd.FileName).ToLower();
 				string type = (extension == ".xls" || extension == ".xlsx") ? "Excel" : "Text";
-				frmMapping frmMapping = new frmMapping(this.ofd.FileName, type);
-				if (frmMapping.ShowDialog(this) == DialogResult.OK)
+				using (frmMapping frmMapping = new frmMapping(this.ofd.FileName, type))
 				{
-					int count = ImportContacts(frmMapping.dtData, frmMapping.maps);
-					MessageBox.Show(count + " contacts imported.", "Import Contacts");
+					if (frmMapping.ShowDialog(this) == DialogResult.OK)
+					{
+						int count = ImportContacts(frmMapping.dtData, frmMapping.maps);
+						MessageBox.Show(count + " contacts imported.", "Import Contacts");
+					}
 				}
 			}
 			catch (Exception ex)
@@ -222,7 +228,10 @@ namespace Mantra
 
 		private void mnuExport_Click(object sender, EventArgs e)
 		{
-			new frmExportItems().ShowDialog(this);
+			using (frmExportItems frmExportItems = new frmExportItems())
+			{
+				frmExportItems.ShowDialog(this);
+			}
 		}
 
 		private void mnuExit_Click(object sender, EventArgs e)
@@ -232,7 +241,10 @@ namespace Mantra
 
 		private void mnuUser_Click(object sender, EventArgs e)
 		{
-			new frmUser().ShowDialog(this);
+			using (frmUser frmUser = new frmUser())
+			{
+				frmUser.ShowDialog(this);
+			}
 		}
 
 		protected override void Dispose(bool disposing)

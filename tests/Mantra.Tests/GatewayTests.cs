@@ -44,14 +44,17 @@ namespace Mantra.Tests
         [Fact]
         public void MessagesQueuedInTheSendWindowAreSentOneByOne()
         {
+            Form opened = null;
             using (MAIN main = new MAIN())
             {
                 Answering(() => Click(main, "mnuSendSMS_Click"), form =>
                 {
+                    opened = form;
                     ((Control)Field(form, "txtContacts")).Text = "971501111111;971502222222";
                     ((Control)Field(form, "txtMessage")).Text = "Hello & welcome";
                     Click(form, "btnSend_Click");
                 });
+                Assert.True(opened.IsDisposed);
             }
             Assert.Equal(new[] { "971501111111|SHOP|Hello & welcome", "971502222222|SHOP|Hello & welcome" }, Log());
             Assert.Equal(0, DataOutbox.Count());

@@ -110,14 +110,17 @@ namespace Mantra.Tests
         {
             Properties.Settings.Default.SMSUserName = "";
             Properties.Settings.Default.SMSPassword = "";
+            Form opened = null;
             using (MAIN main = new MAIN())
             {
                 Assert.Equal(new[] { "User" }, Answering(() => Click(main, "mnuUser_Click"), form =>
                 {
+                    opened = form;
                     Box(form, "txtUserName").Text = "shop";
                     Box(form, "txtPassword").Text = "secret";
                     Click(form, "btnOK_Click");
                 }));
+                Assert.True(opened.IsDisposed);
             }
             Assert.Equal("shop", Properties.Settings.Default.SMSUserName);
             Assert.Equal("secret", Properties.Settings.Default.SMSPassword);
