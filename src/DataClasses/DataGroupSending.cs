@@ -136,7 +136,7 @@ namespace Mantra.DataClasses
 				cmd.Parameters.Add("Status",OleDbType.Numeric).Value = 0;
 				// The message text is the grouping key, so it must match the stored Message
 				// exactly.
-				cmd.Parameters.Add("Message",OleDbType.VarChar).Value = msg;
+				cmd.Parameters.Add("Message",OleDbType.VarWChar).Value = msg;
 
 				//Create adapter
 				OleDbDataAdapter sda = new OleDbDataAdapter(cmd);

@@ -424,7 +424,7 @@ namespace Mantra.DataClasses
 
     class ProxyInfo
     {
-        public static System.Net.WebProxy GetProxy()
+        public static System.Net.IWebProxy GetProxy()
         {
             try
             {
@@ -432,10 +432,10 @@ namespace Mantra.DataClasses
 
                 else
                 {
-                    System.Net.WebProxy p;
+                    System.Net.IWebProxy p;
                     if (Properties.Settings.Default.ConnectionType == 1)
                     {
-                        p = (System.Net.WebProxy)System.Net.WebRequest.GetSystemWebProxy();
+                        p = System.Net.WebRequest.GetSystemWebProxy();
                     }
                     else
                     {

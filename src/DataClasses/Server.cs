@@ -50,10 +50,12 @@ namespace Mantra.DataClasses
 					n = len>0x10000?0x10000:len;
 				}
 				byte[] buf = new byte[n];
+				char[] chars = new char[Encoding.UTF8.GetMaxCharCount(n)];
+				Decoder decoder = Encoding.UTF8.GetDecoder();
 				StringBuilder sb = new StringBuilder(n);
 				while((len = stream.Read(buf,0,buf.Length)) != 0)
 				{
-					sb.Append(Encoding.UTF8.GetString(buf,0,len));
+					sb.Append(chars,0,decoder.GetChars(buf,0,len,chars,0));
 				}
 				webResponse.Close();
 				return sb.ToString();
@@ -103,10 +105,12 @@ namespace Mantra.DataClasses
 					n = len>0x10000?0x10000:len;
 				}
 				byte[] buf = new byte[n];
+				char[] chars = new char[Encoding.UTF8.GetMaxCharCount(n)];
+				Decoder decoder = Encoding.UTF8.GetDecoder();
 				StringBuilder sb = new StringBuilder(n);
 				while((len = stream.Read(buf,0,buf.Length)) != 0)
 				{
-					sb.Append(Encoding.UTF8.GetString(buf,0,len));
+					sb.Append(chars,0,decoder.GetChars(buf,0,len,chars,0));
 				}
 				webResponse.Close();
 				return sb.ToString();
@@ -135,10 +139,12 @@ namespace Mantra.DataClasses
 					n = len>0x10000?0x10000:len;
 				}
 				byte[] buf = new byte[n];
+				char[] chars = new char[Encoding.UTF8.GetMaxCharCount(n)];
+				Decoder decoder = Encoding.UTF8.GetDecoder();
 				StringBuilder sb = new StringBuilder(n);
 				while((len = stream.Read(buf,0,buf.Length)) != 0)
 				{
-					sb.Append(Encoding.UTF8.GetString(buf,0,len));
+					sb.Append(chars,0,decoder.GetChars(buf,0,len,chars,0));
 				}
 				webResponse.Close();
 				return sb.ToString();
@@ -169,10 +175,12 @@ namespace Mantra.DataClasses
 					n = len>0x10000?0x10000:len;
 				}
 				byte[] buf = new byte[n];
+				char[] chars = new char[Encoding.UTF8.GetMaxCharCount(n)];
+				Decoder decoder = Encoding.UTF8.GetDecoder();
 				StringBuilder sb = new StringBuilder(n);
 				while((len = stream.Read(buf,0,buf.Length)) != 0)
 				{
-					sb.Append(Encoding.UTF8.GetString(buf,0,len));
+					sb.Append(chars,0,decoder.GetChars(buf,0,len,chars,0));
 				}
 				webResponse.Close();
 				return sb.ToString();
@@ -203,10 +211,12 @@ namespace Mantra.DataClasses
 					n = len>0x10000?0x10000:len;
 				}
 				byte[] buf = new byte[n];
+				char[] chars = new char[Encoding.UTF8.GetMaxCharCount(n)];
+				Decoder decoder = Encoding.UTF8.GetDecoder();
 				StringBuilder sb = new StringBuilder(n);
 				while((len = stream.Read(buf,0,buf.Length)) != 0)
 				{
-					sb.Append(Encoding.UTF8.GetString(buf,0,len));
+					sb.Append(chars,0,decoder.GetChars(buf,0,len,chars,0));
 				}
 				webResponse.Close();
 				return sb.ToString();
@@ -236,10 +246,12 @@ namespace Mantra.DataClasses
 					n = len>0x10000?0x10000:len;
 				}
 				byte[] buf = new byte[n];
+				char[] chars = new char[Encoding.UTF8.GetMaxCharCount(n)];
+				Decoder decoder = Encoding.UTF8.GetDecoder();
 				StringBuilder sb = new StringBuilder(n);
 				while((len = stream.Read(buf,0,buf.Length)) != 0)
 				{
-					sb.Append(Encoding.UTF8.GetString(buf,0,len));
+					sb.Append(chars,0,decoder.GetChars(buf,0,len,chars,0));
 				}
 				webResponse.Close();
 				return sb.ToString();

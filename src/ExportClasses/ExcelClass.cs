@@ -39,6 +39,7 @@ namespace Mantra.ExportClasses
                 {
                     sheets[i] = workbook.Worksheets[i].Name;
                 }
+                excelEngine.Dispose();
                 return sheets;
             }
             catch (Exception)
@@ -79,6 +80,7 @@ namespace Mantra.ExportClasses
                 {
                  dt = sheet.ExportDataTable(sheet.UsedRange, ExcelExportDataTableOptions.None);
                 }
+                excelEngine.Dispose();
                 return dt;
             }
             catch (Exception)

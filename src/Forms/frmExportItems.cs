@@ -126,7 +126,11 @@ namespace Mantra.Forms
 					dataTable6.TableName = "Templates";
 					data.Tables.Add(dataTable6.Copy());
 				}
-				// With nothing ticked, the set has no tables, yet the success message still shows.
+				if (data.Tables.Count == 0)
+				{
+					MessageBox.Show("Select the items to export.", "Export");
+					return;
+				}
 				if (this.optTextCSV.Checked)
 				{
 					TextFiles.StoreData(data, selectedPath);

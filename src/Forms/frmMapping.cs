@@ -202,7 +202,7 @@ namespace Mantra.Forms
                 // setting.
                 excelFile.FirstRowColumnNames = this.chkIgnore.Checked;
                 this.dtData = excelFile.LoadData();
-                this.lv.Items.Clear();
+                this.lv.Clear();
                 int num = 1;
                 string str = "Column ";
                 foreach (DataColumn column in this.dtData.Columns)
@@ -268,10 +268,10 @@ namespace Mantra.Forms
                 {
                     base.Cursor = Cursors.WaitCursor;
                     string[] array = ExcelFiles.ReturnSheets(this.fileName);
-                    if (array != null)
+                    if (array != null && this.cmbSheets.Items.Count == 0)
                     {
-                        // The sheet names replace the list, and index 0 is selected before
-                        // loading, so LoadExcelData reads the first sheet's name from
+                        // The first load fills the sheet list and selects index 0; later loads
+                        // keep the sheet the user chose, which LoadExcelData reads from
                         // cmbSheets.Text.
                         this.cmbSheets.DataSource = array;
                         this.cmbSheets.SelectedIndex = 0;
@@ -292,9 +292,11 @@ namespace Mantra.Forms
                 // Column indexes in maps refer to the previous load, so they are cleared after new
                 // data arrives.
                 this.maps = "";
+                this.mapCount = 0;
             }
             catch (Exception ex)
             {
+                base.Cursor = Cursors.Default;
                 MessageBox.Show(ex.Message);
             }
         }

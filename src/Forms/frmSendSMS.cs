@@ -108,12 +108,12 @@ namespace Mantra.Forms
                     txtGroups.Text +=s+ ";";
                 txtMessage.Focus();
             }
+            fGroups.Dispose();
         }
         /// <summary>
         /// Writes one Outbox row per entry in alMessages, so CreateNumbers must have run first. The
-        /// form is hidden while the status window shows progress. On failure only the status window
-        /// is hidden and the exception is rethrown, so this form stays hidden for the caller to
-        /// handle.
+        /// form is hidden while the status window shows progress. On failure the status window is
+        /// hidden, this form shown again and the exception rethrown for the caller to handle.
         /// </summary>
         bool SendSMS()
         {
@@ -174,6 +174,7 @@ namespace Mantra.Forms
             {
 
                 fStatus.Hide();
+                this.Show();
                 throw;
             }
             return val;
@@ -242,9 +243,11 @@ namespace Mantra.Forms
                         txtContacts.Text += ss.Name + "(" + ss.Number + ");";
                     txtMessage.Focus();
                 }
+                fContracts.Dispose();
             }
             catch (Exception ex)
             {
+                this.Cursor = Cursors.Default;
                 MessageBox.Show(ex.Message);
             }
         }
@@ -293,8 +296,9 @@ namespace Mantra.Forms
                 txtMessage.Focus();
                 txtMessage.SelectionStart = txtMessage.TextLength;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -501,6 +505,7 @@ namespace Mantra.Forms
 
                 frmPreviewExcel2 f = new frmPreviewExcel2(alMessages, SmssExcel);
                 f.ShowDialog();
+                f.Dispose();
             }
             catch (Exception ex)
             {

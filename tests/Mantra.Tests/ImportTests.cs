@@ -69,10 +69,11 @@ namespace Mantra.Tests
         }
 
         [Fact]
-        public void SpreadsheetSheetBecomesContacts()
+        public void SpreadsheetSheetChosenAfterTheFirstLoadBecomesContacts()
         {
             string file = Path.Combine(folder, "contacts.xls");
             HSSFWorkbook book = new HSSFWorkbook();
+            book.CreateSheet("Staff").CreateRow(0).CreateCell(0).SetCellValue("Ann");
             ISheet sheet = book.CreateSheet("People");
             IRow row = sheet.CreateRow(0);
             row.CreateCell(0).SetCellValue("Dr");
@@ -82,7 +83,12 @@ namespace Mantra.Tests
                 book.Write(fs);
 
             Load(file, "Excel");
-            Assert.Equal("People", ((ComboBox)Field(mapping, "cmbSheets")).Text);
+            ComboBox sheets = (ComboBox)Field(mapping, "cmbSheets");
+            Assert.Equal("Staff", sheets.Text);
+            sheets.SelectedIndex = 1;
+            Click(mapping, "btnLoadData_Click");
+            Assert.Equal("People", sheets.Text);
+            Assert.Equal(new[] { "Column 1", "Column 2", "Column 3" }, Headers());
             Map(0, 0);
             Map(1, 1);
             Map(2, 4);
@@ -95,7 +101,7 @@ namespace Mantra.Tests
         }
 
         [Fact]
-        public void OkNeedsTwoMappedColumnsAndResetClearsTheMapping()
+        public void OkNeedsTwoMappedColumnsAndResetOrALoadClearsTheMapping()
         {
             string file = Path.Combine(folder, "contacts.txt");
             File.WriteAllText(file, "Ann:971501111111\n");
@@ -112,6 +118,11 @@ namespace Mantra.Tests
             Click(mapping, "btnReset_Click");
             Assert.Equal("", mapping.maps);
             Assert.Equal(new[] { "Column 1", "Column 2" }, Headers());
+            Assert.Equal(new[] { "Map Feilds" }, Answering(() => Click(mapping, "btnOK_Click")));
+
+            Map(0, 1);
+            Map(1, 4);
+            Click(mapping, "btnLoadData_Click");
             Assert.Equal(new[] { "Map Feilds" }, Answering(() => Click(mapping, "btnOK_Click")));
         }
     }
