@@ -62,7 +62,7 @@ namespace Mantra.DataClasses
 			}
 			catch(Exception e)
 			{
-				return new StringBuilder(e.Message).ToString();
+				return e.Message;
 			}
 		}
 		public static string SendSMSGroup(string numbers,string message,string senderID,DateTime dtDate)
@@ -117,7 +117,7 @@ namespace Mantra.DataClasses
 			}
 			catch(Exception e)
 			{
-				return new StringBuilder(e.Message).ToString();
+				return e.Message;
 			}
 		}
 		//*******************************************
@@ -151,7 +151,7 @@ namespace Mantra.DataClasses
 			}
 			catch(Exception e)
 			{
-				return new StringBuilder(e.Message).ToString();
+				return e.Message;
 			}
 		}
 		//*******************************************
@@ -187,7 +187,7 @@ namespace Mantra.DataClasses
 			}
 			catch(Exception e)
 			{
-				return new StringBuilder(e.Message).ToString();
+				return e.Message;
 			}
 		}
 		//*******************************************
@@ -223,7 +223,7 @@ namespace Mantra.DataClasses
 			}
 			catch(Exception e)
 			{
-				return new StringBuilder(e.Message).ToString();
+				return e.Message;
 			}
 		}
 		//*******************************************
@@ -258,7 +258,7 @@ namespace Mantra.DataClasses
 			}
 			catch(Exception e)
 			{
-				return new StringBuilder(e.Message).ToString();
+				return e.Message;
 			}
 		}
 		//*******************************************
