@@ -194,10 +194,9 @@ namespace Mantra.DataClasses
             try
             {
                 string sSQL = "SELECT Count(Sno) FROM tblGroups WHERE Group_Name = ?";
-                string sData = "";
                 OleDbCommand sCmd = new OleDbCommand(sSQL, MAIN.objConn);
                 sCmd.Parameters.Add("Group_Name", OleDbType.VarWChar).Value = groupName;
-                sData = Convert.ToString(sCmd.ExecuteScalar());
+                string sData = Convert.ToString(sCmd.ExecuteScalar());
 
                 if (sData != "0") { return false; }
 
@@ -372,11 +371,9 @@ namespace Mantra.DataClasses
         {
             try
             {
-                Group g = new Group();
                 string sSQL = "SELECT Group_Name FROM tblGroups WHERE Sno=" + groupCode;
                 OleDbCommand sCmd = new OleDbCommand(sSQL, MAIN.objConn);
-                string result = "";
-                result = Convert.ToString(sCmd.ExecuteScalar());
+                string result = Convert.ToString(sCmd.ExecuteScalar());
                 return result;
             }
             catch (Exception)
@@ -390,7 +387,6 @@ namespace Mantra.DataClasses
         {
             try
             {
-                Group g = new Group();
                 string sSQL = "SELECT Sno FROM tblGroups WHERE Group_Name = ?";
                 OleDbCommand sCmd = new OleDbCommand(sSQL, MAIN.objConn);
                 sCmd.Parameters.Add("Group_Name", OleDbType.VarWChar).Value = groupName;
