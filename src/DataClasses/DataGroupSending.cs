@@ -207,11 +207,11 @@ namespace Mantra.DataClasses
 				//Create sql
 				string strSql = "SELECT DISTINCT Message FROM tblOutbox WHERE IsScheduled = 0 AND Status = 0";
 
-				//Create command
-				OleDbDataAdapter cmd = new OleDbDataAdapter(strSql,MAIN.objConn);
+				//Create adapter
+				OleDbDataAdapter sda = new OleDbDataAdapter(strSql,MAIN.objConn);
 
 				//Fill the datatable
-				cmd.Fill(dt);
+				sda.Fill(dt);
 
 				//Return
 				return dt;
@@ -237,11 +237,11 @@ namespace Mantra.DataClasses
 				//Create sql
 				string strSql = "SELECT DISTINCT Message,ScheduleDate FROM tblOutbox WHERE IsScheduled = 1 AND Status = 0";
 
-				//Create command
-				OleDbDataAdapter cmd = new OleDbDataAdapter(strSql,MAIN.objConn);
+				//Create adapter
+				OleDbDataAdapter sda = new OleDbDataAdapter(strSql,MAIN.objConn);
 
 				//Fill the datatable
-				cmd.Fill(dt);
+				sda.Fill(dt);
 
 				//Return
 				return dt;
