@@ -11,9 +11,7 @@ namespace Mantra.ExportClasses
     class ExcelClass
     {
         private string fileName;
-        private int sheetNo;
-        ExcelEngine excelEngine;
-        IApplication application;
+        private int sheetIndex;
 
 
 
@@ -24,8 +22,8 @@ namespace Mantra.ExportClasses
         }
         public int SheetIndex
         {
-            get { return sheetNo; }
-            set { sheetNo = value; }
+            get { return sheetIndex; }
+            set { sheetIndex = value; }
         }
         public string[] Sheets()
         {
@@ -70,7 +68,7 @@ namespace Mantra.ExportClasses
                 ExcelEngine excelEngine = new ExcelEngine();
                 IApplication application = excelEngine.Excel;
                 IWorkbook workbook = application.Workbooks.Open(fileName);
-                IWorksheet sheet = workbook.Worksheets[sheetNo]; ;
+                IWorksheet sheet = workbook.Worksheets[sheetIndex];
                 System.Data.DataTable dt;
                 if (columnNames)
                 {
