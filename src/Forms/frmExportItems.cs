@@ -38,7 +38,7 @@ namespace Mantra.Forms
 
 		private Button btnExport;
 
-		private RadioButton optTextTab;
+		private RadioButton optXML;
 
 		private FolderBrowserDialog fbd;
 
@@ -73,29 +73,29 @@ namespace Mantra.Forms
 				// export file or element name.
 				if (this.chkContacts.Checked)
 				{
-					DataTable dataTable = DataContracts.GetAll(0);
-					dataTable.TableName = "Contacts";
+					DataTable contacts = DataContracts.GetAll(0);
+					contacts.TableName = "Contacts";
 					// A copy is added because a DataTable can belong to only one DataSet at a
 					// time.
-					data.Tables.Add(dataTable.Copy());
+					data.Tables.Add(contacts.Copy());
 				}
 				if (this.chkGroups.Checked)
 				{
-					DataTable dataTable2 = DataGroups.GetAll(0);
-					dataTable2.TableName = "Groups";
-					data.Tables.Add(dataTable2.Copy());
+					DataTable groups = DataGroups.GetAll(0);
+					groups.TableName = "Groups";
+					data.Tables.Add(groups.Copy());
 				}
 				if (this.chkInbox.Checked)
 				{
-					DataTable dataTable3 = DataInbox.GetAll(0);
-					dataTable3.TableName = "Inbox";
-					data.Tables.Add(dataTable3.Copy());
+					DataTable inbox = DataInbox.GetAll(0);
+					inbox.TableName = "Inbox";
+					data.Tables.Add(inbox.Copy());
 				}
 				if (this.chkOutbox.Checked)
 				{
-					DataTable dataTable4 = DataOutbox.GetAll(0);
-					dataTable4.TableName = "Outbox";
-					foreach (DataRow dataRow in dataTable4.Rows)
+					DataTable outbox = DataOutbox.GetAll(0);
+					outbox.TableName = "Outbox";
+					foreach (DataRow dataRow in outbox.Rows)
 					{
 						// Where column 6 reads "0", column 7 is emptied, so the export shows no
 						// value there. This depends on the column positions that the data class
@@ -105,26 +105,26 @@ namespace Mantra.Forms
 							dataRow[7] = DBNull.Value;
 						}
 					}
-					data.Tables.Add(dataTable4.Copy());
+					data.Tables.Add(outbox.Copy());
 				}
 				if (this.chkSentItems.Checked)
 				{
-					DataTable dataTable5 = DataSentItems.GetAll(0);
-					dataTable5.TableName = "Sent_Items";
-					foreach (DataRow dataRow2 in dataTable5.Rows)
+					DataTable sentItems = DataSentItems.GetAll(0);
+					sentItems.TableName = "Sent_Items";
+					foreach (DataRow dataRow in sentItems.Rows)
 					{
-						if (Convert.ToString(dataRow2[6]) == "0")
+						if (Convert.ToString(dataRow[6]) == "0")
 						{
-							dataRow2[7] = DBNull.Value;
+							dataRow[7] = DBNull.Value;
 						}
 					}
-					data.Tables.Add(dataTable5.Copy());
+					data.Tables.Add(sentItems.Copy());
 				}
 				if (this.chkTemplates.Checked)
 				{
-					DataTable dataTable6 = DataTemplates.GetAll(0);
-					dataTable6.TableName = "Templates";
-					data.Tables.Add(dataTable6.Copy());
+					DataTable templates = DataTemplates.GetAll(0);
+					templates.TableName = "Templates";
+					data.Tables.Add(templates.Copy());
 				}
 				if (data.Tables.Count == 0)
 				{
@@ -137,15 +137,13 @@ namespace Mantra.Forms
 				}
 				else if (this.optExcel.Checked)
 				{
-					int num = 0;
 					// One .xls file is written per table, named after its table, for example
 					// "Inbox.xls".
-					foreach (DataTable dataTable7 in data.Tables)
+					foreach (DataTable table in data.Tables)
 					{
-						string filename = selectedPath + "\\" + dataTable7.TableName + ".xls";
+						string filename = selectedPath + "\\" + table.TableName + ".xls";
 						ExcelClass excelClass = new ExcelClass();
-						excelClass.StoreDataTable(dataTable7, filename);
-						num++;
+						excelClass.StoreDataTable(table, filename);
 					}
 				}
 				else
@@ -182,7 +180,7 @@ namespace Mantra.Forms
 		{
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(frmExportItems));
 			this.groupBox2 = new GroupBox();
-			this.optTextTab = new RadioButton();
+			this.optXML = new RadioButton();
 			this.optTextCSV = new RadioButton();
 			this.optExcel = new RadioButton();
 			this.groupBox1 = new GroupBox();
@@ -200,7 +198,7 @@ namespace Mantra.Forms
 			this.groupBox1.SuspendLayout();
 			((ISupportInitialize)this.pictureBox1).BeginInit();
 			base.SuspendLayout();
-			this.groupBox2.Controls.Add(this.optTextTab);
+			this.groupBox2.Controls.Add(this.optXML);
 			this.groupBox2.Controls.Add(this.optTextCSV);
 			this.groupBox2.Controls.Add(this.optExcel);
 			this.groupBox2.Location = new Point(220, 56);
@@ -209,13 +207,13 @@ namespace Mantra.Forms
 			this.groupBox2.TabIndex = 21;
 			this.groupBox2.TabStop = false;
 			this.groupBox2.Text = "Export To";
-			this.optTextTab.AutoSize = true;
-			this.optTextTab.Location = new Point(16, 61);
-			this.optTextTab.Name = "optTextTab";
-			this.optTextTab.Size = new Size(71, 17);
-			this.optTextTab.TabIndex = 9;
-			this.optTextTab.Text = "XML File";
-			this.optTextTab.UseVisualStyleBackColor = true;
+			this.optXML.AutoSize = true;
+			this.optXML.Location = new Point(16, 61);
+			this.optXML.Name = "optXML";
+			this.optXML.Size = new Size(71, 17);
+			this.optXML.TabIndex = 9;
+			this.optXML.Text = "XML File";
+			this.optXML.UseVisualStyleBackColor = true;
 			this.optTextCSV.AutoSize = true;
 			this.optTextCSV.Checked = true;
 			this.optTextCSV.Location = new Point(16, 38);

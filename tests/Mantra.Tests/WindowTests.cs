@@ -213,7 +213,7 @@ namespace Mantra.Tests
         [Fact]
         public void ExportWritesOneXmlFile()
         {
-            Assert.Equal(new[] { "Data.xml" }, Export("optTextTab"));
+            Assert.Equal(new[] { "Data.xml" }, Export("optXML"));
             DataSet data = new DataSet();
             data.ReadXml(Path.Combine(folder, "Data.xml"));
             Assert.Equal("Friends", data.Tables["Groups"].Rows[0]["Group_Name"]);
