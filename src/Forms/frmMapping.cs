@@ -204,39 +204,38 @@ namespace Mantra.Forms
                 this.dtData = excelFile.LoadData();
                 this.lv.Clear();
                 int num = 1;
-                string str = "Column ";
                 foreach (DataColumn column in this.dtData.Columns)
                 {
-                    this.lv.Columns.Add(str + num);
+                    this.lv.Columns.Add("Column " + num);
                     num++;
                 }
                 num = 0;
-                // The preview covers row indices 0 to num2. With 100 rows that is rows 0..25,
-                // which is 26 rows. With 10 rows num2 is 9, so all 10 show. With 0 rows num2 is -1
-                // and the loop is skipped.
-                int num2 = 25;
+                // The preview covers row indices 0 to lastRow. With 100 rows that is rows 0..25,
+                // which is 26 rows. With 10 rows lastRow is 9, so all 10 show. With 0 rows lastRow
+                // is -1 and the loop is skipped.
+                int lastRow = 25;
                 if (this.dtData.Rows.Count <= 25)
                 {
-                    num2 = this.dtData.Rows.Count - 1;
+                    lastRow = this.dtData.Rows.Count - 1;
                 }
                 this.lv.BeginUpdate();
                 this.lv.View = View.Details;
-                for (int i = 0; i <= num2; i++)
+                for (int i = 0; i <= lastRow; i++)
                 {
                     DataRow dataRow = this.dtData.Rows[i];
                     ListViewItem item = new ListViewItem();
-                    int num3 = 0;
-                    foreach (DataColumn column2 in this.dtData.Columns)
+                    int columnIndex = 0;
+                    foreach (DataColumn column in this.dtData.Columns)
                     {
-                        if (num3 == 0)
+                        if (columnIndex == 0)
                         {
-                            item.Text = Convert.ToString(dataRow[num3]);
+                            item.Text = Convert.ToString(dataRow[columnIndex]);
                         }
                         else
                         {
-                            item.SubItems.Add(Convert.ToString(dataRow[num3]));
+                            item.SubItems.Add(Convert.ToString(dataRow[columnIndex]));
                         }
-                        num3++;
+                        columnIndex++;
                     }
                     this.lv.Items.Add(item);
                     num++;
@@ -267,13 +266,13 @@ namespace Mantra.Forms
                 if (this.fileType == "Excel")
                 {
                     base.Cursor = Cursors.WaitCursor;
-                    string[] array = ExcelFiles.ReturnSheets(this.fileName);
-                    if (array != null && this.cmbSheets.Items.Count == 0)
+                    string[] sheets = ExcelFiles.ReturnSheets(this.fileName);
+                    if (sheets != null && this.cmbSheets.Items.Count == 0)
                     {
                         // The first load fills the sheet list and selects index 0; later loads
                         // keep the sheet the user chose, which LoadExcelData reads from
                         // cmbSheets.Text.
-                        this.cmbSheets.DataSource = array;
+                        this.cmbSheets.DataSource = sheets;
                         this.cmbSheets.SelectedIndex = 0;
                     }
                     base.Cursor = Cursors.Default;
@@ -327,28 +326,18 @@ namespace Mantra.Forms
 
         private void lv_ColumnClick(object sender, ColumnClickEventArgs e)
         {
-            frmMapFeilds frmMapFeilds = new frmMapFeilds();
-            if (frmMapFeilds.ShowDialog() == DialogResult.OK)
+            frmMapFeilds fields = new frmMapFeilds();
+            if (fields.ShowDialog() == DialogResult.OK)
             {
-                string option = frmMapFeilds.Option;
+                string option = fields.Option;
                 // Option is split as "label,key". The first part becomes the header and the second
                 // is recorded. Fewer than two parts throws here.
-                string[] array = option.Split(new char[]
-				{
-					','
-				}, StringSplitOptions.RemoveEmptyEntries);
-                this.lv.Columns[e.Column].Text = array[0];
+                string[] parts = option.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                this.lv.Columns[e.Column].Text = parts[0];
                 // Each pick appends ",column-key" with a zero-based column index. For example,
                 // mapping column 2 with Option "Name,7" appends ",2-7", so maps always starts with
                 // a comma.
-                this.maps = string.Concat(new string[]
-				{
-					this.maps, 
-					",", 
-					e.Column.ToString(), 
-					"-", 
-					array[1]
-				});
+                this.maps = this.maps + "," + e.Column + "-" + parts[1];
                 this.mapCount++;
             }
         }
@@ -366,56 +355,55 @@ namespace Mantra.Forms
                     this.dtData = new DataTable();
                 }
                 base.Cursor = Cursors.WaitCursor;
-                string deleimeter = "";
+                string delimiter = "";
                 int selectedIndex = this.cmbSheets.SelectedIndex;
                 // These indexes follow the order the items are added in frmMapping_Load: Comma,
                 // Semi Colon, Colon. Reordering those items changes the delimiter used.
                 switch (selectedIndex)
                 {
                     case 0:
-                        deleimeter = ",";
+                        delimiter = ",";
                         break;
                     case 1:
-                        deleimeter = ";";
+                        delimiter = ";";
                         break;
                     case 2:
-                        deleimeter = ":";
+                        delimiter = ":";
                         break;
                 }
-                this.dtData = TextFiles.GetData(this.fileName, deleimeter);
+                this.dtData = TextFiles.GetData(this.fileName, delimiter);
                 int num = 1;
-                string str = "Column ";
                 this.lv.Clear();
                 foreach (DataColumn column in this.dtData.Columns)
                 {
-                    this.lv.Columns.Add(str + num);
+                    this.lv.Columns.Add("Column " + num);
                     num++;
                 }
-                int num2 = 25;
+                int lastRow = 25;
                 if (this.dtData.Rows.Count <= 25)
                 {
-                    num2 = this.dtData.Rows.Count - 1;
+                    lastRow = this.dtData.Rows.Count - 1;
                 }
                 num = 0;
                 this.lv.BeginUpdate();
                 this.lv.Items.Clear();
                 this.lv.View = View.Details;
-                for (int i = 0; i <= num2; i++)
+                for (int i = 0; i <= lastRow; i++)
                 {
                     DataRow dataRow = this.dtData.Rows[i];
                     ListViewItem item = new ListViewItem();
-                    int num3 = 0;
-                    foreach (DataColumn column2 in this.dtData.Columns)
+                    int columnIndex = 0;
+                    foreach (DataColumn column in this.dtData.Columns)
                     {
-                        if (num3 == 0)
+                        if (columnIndex == 0)
                         {
-                            item.Text = Convert.ToString(dataRow[num3]);
+                            item.Text = Convert.ToString(dataRow[columnIndex]);
                         }
                         else
                         {
-                            item.SubItems.Add(Convert.ToString(dataRow[num3]));
+                            item.SubItems.Add(Convert.ToString(dataRow[columnIndex]));
                         }
-                        num3++;
+                        columnIndex++;
                     }
                     this.lv.Items.Add(item);
                     num++;
