@@ -149,8 +149,7 @@ namespace Mantra.Forms
                         DateTime d = dtDate.Value;
                         // Seconds are dropped so a schedule always falls on a whole minute, e.g.
                         // 14:37:52 becomes 14:37:00.
-                        DateTime d1 = new DateTime(d.Year, dtDate.Value.Month, dtDate.Value.Day, dtDate.Value.Hour, dtDate.Value.Minute, 0);
-                        o.ScheduledDate = d1;
+                        o.ScheduledDate = new DateTime(d.Year, d.Month, d.Day, d.Hour, d.Minute, 0);
                     }
                     else
                     {
@@ -191,13 +190,13 @@ namespace Mantra.Forms
                 // Any run of 7 or more digits counts as a number here, e.g. "Ann(9876543210);"
                 // yields "9876543210". Numbers are looked up so known contacts keep their name and
                 // unknown ones show as "NO NAME".
-                MatchCollection a = Regex.Matches(txtContacts.Text, @"\d{7,}");
+                MatchCollection matches = Regex.Matches(txtContacts.Text, @"\d{7,}");
 
                 string s;
                 SendTo st;
                 Contact c;
 
-                foreach (Match m in a)
+                foreach (Match m in matches)
                 {
                     s = m.Value;
                     st = new SendTo();
@@ -389,9 +388,9 @@ namespace Mantra.Forms
             else
                 alMessages.Clear();
 
-            MatchCollection a = Regex.Matches(txtContacts.Text, @"\d{10,}");
+            MatchCollection matches = Regex.Matches(txtContacts.Text, @"\d{10,}");
 
-            foreach (Match m in a)
+            foreach (Match m in matches)
             {
                 if (Properties.Settings.Default.RemoveDuplicate)
                 {
@@ -497,13 +496,13 @@ namespace Mantra.Forms
 
                 CreateNumbers();
 
-                string SmssExcel = "";
+                string message;
                 if (chkSignature.Checked)
-                    SmssExcel = txtMessage.Text + txtSignature.Text;
+                    message = txtMessage.Text + txtSignature.Text;
                 else
-                    SmssExcel = txtMessage.Text;
+                    message = txtMessage.Text;
 
-                frmPreviewExcel2 f = new frmPreviewExcel2(alMessages, SmssExcel);
+                frmPreviewExcel2 f = new frmPreviewExcel2(alMessages, message);
                 f.ShowDialog();
                 f.Dispose();
             }
