@@ -9,7 +9,7 @@ namespace Mantra.Classes
     {
         private int _sno, _type, _status, _isScheduled;
         private string _to, _language, _message, _statusMessage, _senderID;
-        private DateTime _createdDate, _schedledDate;
+        private DateTime _createdDate, _scheduledDate;
 
         public int Sno
         {
@@ -55,8 +55,8 @@ namespace Mantra.Classes
 
         public DateTime ScheduledDate
         {
-            get { return _schedledDate; }
-            set { _schedledDate = value; }
+            get { return _scheduledDate; }
+            set { _scheduledDate = value; }
         }
 
         public DateTime CreatedDate

@@ -17,7 +17,7 @@ namespace Mantra.Classes
         /// Both dates default to DateTime.MinValue when unset, so an unscheduled or unsent item
         /// still holds a date value.
         /// </summary>
-        private DateTime _sentDate, _schedledDate;
+        private DateTime _sentDate, _scheduledDate;
 
         public int Sno
         {
@@ -63,8 +63,8 @@ namespace Mantra.Classes
 
         public DateTime ScheduledDate
         {
-            get { return _schedledDate; }
-            set { _schedledDate = value; }
+            get { return _scheduledDate; }
+            set { _scheduledDate = value; }
         }
 
         public DateTime SentDate
