@@ -266,12 +266,12 @@ namespace Mantra.Forms
                 if (this.fileType == "Excel")
                 {
                     base.Cursor = Cursors.WaitCursor;
-                    string[] sheets = ExcelFiles.ReturnSheets(this.fileName);
-                    if (sheets != null && this.cmbSheets.Items.Count == 0)
+                    // Only the first load reads the sheet names, fills the list and selects
+                    // index 0; later loads keep the sheet the user chose, which LoadExcelData
+                    // reads from cmbSheets.Text.
+                    string[] sheets = this.cmbSheets.Items.Count == 0 ? ExcelFiles.ReturnSheets(this.fileName) : null;
+                    if (sheets != null)
                     {
-                        // The first load fills the sheet list and selects index 0; later loads
-                        // keep the sheet the user chose, which LoadExcelData reads from
-                        // cmbSheets.Text.
                         this.cmbSheets.DataSource = sheets;
                         this.cmbSheets.SelectedIndex = 0;
                     }
